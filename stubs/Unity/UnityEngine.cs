@@ -224,8 +224,8 @@ namespace UnityEngine
 
         private static void Frame()
         {
-            List<MonoBehaviour> behaviours = scene.SelectMany(g => g.Tree()).Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            List<MonoBehaviour> behaviours = scene.SelectMany(g => g.Tree()).SelectMany(g => g.components.OfType<MonoBehaviour>())
+                .Where(b => b.isActiveAndEnabled).ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
             {
                 behaviour.started = true;
