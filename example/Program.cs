@@ -1,8 +1,8 @@
 // The host's part, which the Unity engine plays for the game, and its start: it builds the objects
 // of the scene with their serialized fields, joins the buttons to their handlers as the scene does
 // and runs the frame loop. Each line of standard input names a button or toggle to click (a page
-// button by its label); frames then run until nothing is pending, and the screen is printed, ending
-// in a line "--".
+// button by its label; names parted by commas are clicked in the same frame, before any reply is in);
+// frames then run until nothing is pending, and the screen is printed, ending in a line "--".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,7 +93,8 @@ public class Program
         string line;
         while (!PlayerLoop.quit && (line = Console.ReadLine()) != null)
         {
-            Click(canvas, line.Trim());
+            foreach (string name in line.Split(','))
+                Click(canvas, name.Trim());
             PlayerLoop.Run();
             Print(canvas, wheel, lights);
         }
