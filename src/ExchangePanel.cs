@@ -59,14 +59,14 @@ public class ExchangePanel : MonoBehaviour
             string[] pages = uri.Split('/');
             int page = pages.Length - 1;
 
-            if (webRequest.isNetworkError)
+            if (webRequest.isNetworkError || webRequest.isHttpError)
             {
                 Debug.Log(pages[page].Split('?')[0] + ": Error: " + webRequest.error);
+                lblError.gameObject.SetActive(true);
+                lblError.text = "Có lỗi xảy ra, vui lòng thử lại!";
             }
             else
             {
-                // A non-network error such as an HTTP error status still reaches here and is
-                // parsed as an ApiResult.
                 ApiResult apiResult = JsonConvert.DeserializeObject<ApiResult>(webRequest.downloadHandler.text);
                 Debug.Log(webRequest.downloadHandler.text);
                 switch (apiResult.errorCode)

@@ -82,7 +82,7 @@ public class HistoryPanel : MonoBehaviour
             string[] pages = uri.Split('/');
             int page = pages.Length - 1;
 
-            if (webRequest.isNetworkError)
+            if (webRequest.isNetworkError || webRequest.isHttpError)
             {
                 Debug.Log(pages[page].Split('?')[0] + ": Error: " + webRequest.error);
             }

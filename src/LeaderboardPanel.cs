@@ -58,8 +58,8 @@ public class LeaderboardPanel : MonoBehaviour
         using (UnityWebRequest webRequest = UnityWebRequest.Get(uri))
         {
             yield return webRequest.SendWebRequest();
-            ApiResult apiResult = JsonConvert.DeserializeObject<ApiResult>(webRequest.downloadHandler.text);
-            if (apiResult.errorCode == "SUCCESS")
+            ApiResult apiResult = webRequest.isHttpError ? null : JsonConvert.DeserializeObject<ApiResult>(webRequest.downloadHandler.text);
+            if (apiResult != null && apiResult.errorCode == "SUCCESS")
             {
                 LeaderboardInfo[] leaderboardInfos = JsonConvert.DeserializeObject<LeaderboardInfo[]>(apiResult.data);
                 // Rank comes from list order, starting at 1, so the server must send entries

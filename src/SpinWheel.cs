@@ -69,8 +69,11 @@ public class SpinWheel : MonoBehaviour
 
             string[] pages = uri.Split('/');
             int page = pages.Length - 1;
+            // The spin button waits from its click until this reply is in.
+            if (pages[page].Contains("wheel?token="))
+                spinning = false;
 
-            if (webRequest.isNetworkError)
+            if (webRequest.isNetworkError || webRequest.isHttpError)
             {
                 Debug.Log(pages[page].Split('?')[0] + ": Error: " + webRequest.error);
             }
@@ -185,6 +188,7 @@ public class SpinWheel : MonoBehaviour
     {
         if (spinning)
             return;
+        spinning = true;
         string url = Config.HOST + "/api/wheel?token=" + Config.Token;
         StartCoroutine(GetRequest(url));
     }

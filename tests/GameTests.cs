@@ -41,8 +41,10 @@ public class GameTests
     public void SpinStopsAtThePrizeThatTheServerRecorded()
     {
         using Game game = new Game();
-        List<string[]> screens = game.Play("an", "Spin", "Spin");
-        HistoryInfo[] spins = game.Api<HistoryInfo[]>("WheelHistory?token=an&page=1&itemPerPage=2");
+        // The first click comes twice before the reply is in: one spin is sent, not two.
+        List<string[]> screens = game.Play("an", "Spin, Spin", "Spin");
+        HistoryInfo[] spins = game.Api<HistoryInfo[]>("WheelHistory?token=an&page=1&itemPerPage=10");
+        Assert.Equal(2, spins.Length);
         string[] gifts = (string[])typeof(SpinWheel).GetField("gifts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(new SpinWheel());
         for (int i = 1; i <= 2; i++)
         {

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityWebRequest (namespace UnityEngine.Networking): a real HTTP GET. The
 // setting API_HOST (such as http://127.0.0.1:5080) replaces the scheme, host and port of every
-// request, keeping path and query.
+// request, keeping path and query. A refused connection sets isNetworkError, a status of 400 or more
+// isHttpError.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -13,7 +14,7 @@ namespace UnityEngine.Networking
 
     public class DownloadHandler
     {
-        public string text;
+        public string text = "";
     }
 
     public class UnityWebRequest : IDisposable
@@ -21,6 +22,7 @@ namespace UnityEngine.Networking
         private static readonly HttpClient client = new HttpClient();
         private string url;
         public bool isNetworkError;
+        public bool isHttpError;
         public string error;
         public DownloadHandler downloadHandler = new DownloadHandler();
 
@@ -37,6 +39,9 @@ namespace UnityEngine.Networking
             {
                 using HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, uri));
                 downloadHandler.text = new StreamReader(response.Content.ReadAsStream()).ReadToEnd();
+                isHttpError = (int)response.StatusCode >= 400;
+                if (isHttpError)
+                    error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (HttpRequestException e)
             {
