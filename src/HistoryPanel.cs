@@ -101,9 +101,9 @@ public class HistoryPanel : MonoBehaviour
                         Destroy(item);
                     if (wheelHistories != null && wheelHistories.Length > 0)
                     {
-                        // A full page of 10 while on the last known page adds a button for the
-                        // next page; the 10 must match itemPerPage.
-                        if (wheelHistories.Length == 10 && currentPage >= this.pages.Count)
+                        // A full page while on the last known page adds a button for the next
+                        // page.
+                        if (wheelHistories.Length == itemPerPage && currentPage >= this.pages.Count)
                         {
                             GameObject go = Instantiate(buttonPagePrefab, pageContentView.transform);
                             go.SetActive(true);
