@@ -37,11 +37,11 @@ public class SpinWheel : MonoBehaviour
         // Only a Windows player is allowed; the member token must be the first command-line
         // argument, or the app quits.
         Screen.SetResolution(700, 600, false);
-        string[] a = Environment.GetCommandLineArgs();
+        string[] args = Environment.GetCommandLineArgs();
         if (Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            if (a.Length >= 2)
-                Config.Token = a[1];
+            if (args.Length >= 2)
+                Config.Token = args[1];
             if (string.IsNullOrWhiteSpace(Config.Token))
                 Application.Quit();
         }
@@ -136,13 +136,13 @@ public class SpinWheel : MonoBehaviour
 
     }
 
-    private void OnSpin(int p, WheelResult result)
+    private void OnSpin(int prizeIndex, WheelResult result)
     {
         if (spinning) return;
         // The int overload excludes the upper bound, so this gives 3 or 4: both the full turns and
         // the spin seconds.
         randomTime = UnityEngine.Random.Range(3, 5);
-        itemNumber = p;
+        itemNumber = prizeIndex;
         // Example: 3 turns, slot 5, 36 degrees each gives 1080 + 180 = 1260 degrees.
         float maxAngle = 360 * randomTime + itemNumber * anglePerItem;
 
