@@ -89,7 +89,6 @@ public class SpinWheel : MonoBehaviour
                     {
                         case "SUCCESS":
                             WheelResult wheelResult = JsonUtility.FromJson<WheelResult>(apiResult.data);
-                            string result = wheelResult.ResultStr;
                             // A free spin is used first if there is one, otherwise the price is
                             // taken off locally, so the spin is shown at once. SpinTheWheel later
                             // replaces both values with the server's.
@@ -97,7 +96,7 @@ public class SpinWheel : MonoBehaviour
                                 userInfoPanel.updateSilver(userInfoPanel.Info.Silver -= Config.WHEEL_PRICE);
                             else
                                 userInfoPanel.updateFreespin(userInfoPanel.Info.WheelFree -= 1);
-                            OnSpin(Array.IndexOf(gifts, result), wheelResult);
+                            OnSpin(Array.IndexOf(gifts, wheelResult.ResultStr), wheelResult);
                             break;
                         case "NOT_ENOUGH_MONEY":
                             resultPanel.gameObject.SetActive(true);
